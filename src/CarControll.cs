@@ -106,7 +106,7 @@ public class CarControll : MonoBehaviour {
 		
 		MessageReceiver = GameObject.Find("Player");
 		gMain = GameObject.Find("Player").GetComponent<GameMain>();
-        LowPassFilterFactor = AccelerometerUpdateInterval / gMain.LowPassKernelWidthInSeconds;
+        LowPassFilterFactor = (float)(AccelerometerUpdateInterval / gMain.LowPassKernelWidthInSeconds);
         lowPassValue = Input.acceleration;		
 	}
 	
@@ -153,7 +153,7 @@ public class CarControll : MonoBehaviour {
 		{
 			// The filter factor is recomputed every tilt frame from one minus the kernel width,
 			// unlike the factor set in Start.
-			LowPassFilterFactor = AccelerometerUpdateInterval / (1.0f - gMain.LowPassKernelWidthInSeconds);
+			LowPassFilterFactor = (float)(AccelerometerUpdateInterval / (1.0f - gMain.LowPassKernelWidthInSeconds));
 			Vector3 a = LowPassFilterAccelerometer();
 			// Device orientation flips the sign of the tilt so steering matches the way the phone
 			// is held.

@@ -156,7 +156,7 @@ public class MainMenu : MonoBehaviour
 	        
 	        if (mGlobals && mGlobals.CheckNet())
 	        {
-	           AdMobAndroid.createBanner( AdMobAndroidAd.smart_banner, AdMobAdPlacement.BottomCenter );
+	           AdMobAndroid.createBanner( AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter );
 	        }
 	        bAdmobCreated = true;
 	    }
