@@ -51,4 +51,55 @@ public class GlobalsTests : GameTest
 			Assert.Equal(0, fresh.loadedgameLeague[i]);
 		}
 	}
+
+	[Fact]
+	public void MissingBundleShowsTheDownloadErrorAndFreesTheLeagueList()
+	{
+		Globals g = NewGlobals();
+		GameObject panel = new GameObject("MessagePanel");
+		g.MessagePanel = panel;
+		g.msgHelper = panel.AddComponent<MessageBoxHelper>();
+		g.msgHelper.textlabel = panel.AddComponent<UILabel>();
+		panel.SetActive(false);
+		g.DownloadScreen = new GameObject("DownloadPanel");
+		new GameObject("alsoFelirat").AddComponent<UILabel>();
+		g.url = "https://bundles.example/liga09.unity3d";
+
+		g.loadWWWAssets(1);
+		Assert.True(g.bAssetsBeginLoading);
+		Frames(10);
+
+		Assert.True(panel.activeSelf);
+		Assert.True(g.bMessagePanelOpened);
+		Assert.Equal("404 Not Found", g.msgHelper.textlabel.text);
+		Assert.False(g.bAssetsBeginLoading);
+		Assert.False(g.DownloadScreen.activeSelf);
+	}
+
+	[Fact]
+	public void PauseSavesAndResumeRestartsAnInterruptedDownload()
+	{
+		Globals g = NewGlobals();
+		g.version = 5;
+		UILabel label = new GameObject("alsoFelirat").AddComponent<UILabel>();
+		g.url = "https://bundles.example/liga02.unity3d";
+		g.loadWWWAssets(2);
+		Frames(1);
+		Assert.Equal(0.25f, AssetBundleManager.GetDownloadPercent());
+		string save = Path.Combine(dataDir, "TruckSim.dat");
+		File.Delete(save);
+
+		Engine.Broadcast("OnApplicationPause", true);
+		Assert.True(File.Exists(save));
+		Engine.Broadcast("OnApplicationPause", false);
+		Assert.Equal(0f, AssetBundleManager.GetDownloadPercent());
+		Assert.Equal(2, g.currloadingLiga);
+
+		Frames(10);
+		Assert.False(g.bAssetsBeginLoading);
+		Assert.True(g.bAssetsLoaded);
+		Assert.Equal(-1, g.currloadingLiga);
+		Assert.Equal("Select your truck to play", label.text);
+		Assert.NotNull(AssetBundleManager.getAssetBundle(g.url, 5));
+	}
 }
