@@ -1817,6 +1817,19 @@ public class GameMain : MonoBehaviour {
 					}
 			}
 			
+			// A league level shows the finish panel with the stars its time earned; 2 stars unlock the next level.
+			if(mGlobal != null && !mGlobal.bPracticeModeEnabled) {
+				FinishPanel = (GameObject) Instantiate(Resources.Load("prefabs/FinishPanel"));
+				int stars = mGlobal.GetSpeedStar((int)restSeconds);
+				mGlobal.SetStars(stars);
+				mGlobal.flurry_overall = String.Format("{0}", stars);
+				mGlobal.flurry_parkPercent = String.Format("{0}", currAccuracymeter);
+				mGlobal.Save();
+				FinishPanel.GetComponent<FinishPanelHandler>().SetUpdate(stars >= 2, mGlobal.CurreltLevel, gameObject);
+				FinishPanel.GetComponent<finishPanelHelper>().swichImage(stars);
+				return;
+			}
+			
 			FinishPanel = (GameObject) Instantiate(Resources.Load("prefabs/RaceOverPanel"));
 			
 		

@@ -118,6 +118,13 @@ public class carCollisonHelper : MonoBehaviour
 
 	private void OnTriggerEnter(Collider theCollider)
 	{
+		// Entering the level's parking target turns GameMain's target check on.
+		if (this.gMain && this.gMain.levelTargetObj && theCollider.name == this.gMain.levelTargetObj.name)
+		{
+			this.gMain.bEnableTargetCheck = true;
+			this.gMain.targetCollider = theCollider;
+			this.gMain.currentColliderName = theCollider.name;
+		}
 		// Names must match exactly; the lap starts on each entry into triggerSTART.
 		if (theCollider.name == "triggerSTART")
 		{
