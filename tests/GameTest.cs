@@ -30,4 +30,44 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < count; i++)
 			Engine.Frame();
 	}
+
+	/// <summary>Runs player commands and returns what the game printed meanwhile.</summary>
+	protected static string Play(params string[] commands)
+	{
+		return Capture(() => { foreach (string command in commands) Player.Run(command); });
+	}
+
+	protected static string Capture(Action play)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			play();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	protected static Globals Global { get { return GameObject.Find("Global").GetComponent<Globals>(); } }
+
+	protected static T Get<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected static bool Shown(string name)
+	{
+		return GameObject.Find(name) != null;
+	}
+
+	/// <summary>From the main menu to the level list of a league, its bundle downloaded.</summary>
+	protected static string OpenLeague(string button)
+	{
+		return Play("click PlayButton", "click LeagueModeButton", "click " + button, "wait 0.2");
+	}
 }

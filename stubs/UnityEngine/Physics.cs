@@ -146,12 +146,13 @@ namespace UnityEngine
 					Move(body, dt);
 			}
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+			Rigidbody[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
+			Bounds[] boxes = colliders.ConvertAll(c => c.bounds).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || ra == rb || !Overlap(a.bounds, b.bounds))
+					if ((bodies[i] == null && bodies[j] == null) || bodies[i] == bodies[j] || !Overlap(boxes[i], boxes[j]))
 						continue;
 					Tuple<Collider, Collider> pair = Tuple.Create(a, b);
 					now.Add(pair);

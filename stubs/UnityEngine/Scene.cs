@@ -26,6 +26,9 @@ namespace UnityEngine
 			}
 		}
 
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public Vector3 position
