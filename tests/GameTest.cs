@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		Directory.CreateDirectory(dataDir);
 		Environment.SetEnvironmentVariable("PLAYER_DATA_DIR", dataDir);
 		Environment.SetEnvironmentVariable("BUNDLE_SERVER_DIR", Path.Combine(repoRoot, "stubs/bundles"));
 		Engine.Reset();
