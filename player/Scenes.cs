@@ -91,6 +91,16 @@ static class Scenes
 		image.sp02 = Obj("on", image.gameObject, false);
 	}
 
+	// Tilt or wheel, left or right hand, shadows: in the options panel and the pause panel.
+	static void ControlOptions(GameObject panel, GameObject target)
+	{
+		Switch("acceleratorOnOF", panel, target, "AcceleratorOn");
+		Switch("kormanyOnOf", panel, target, "KormanyOn");
+		Switch("LeftControl", panel, target, "LeftControlOn");
+		Switch("RightControl", panel, target, "RightContollOn");
+		Button("shadowOn", panel, target, "DisableShadow");
+	}
+
 	static void Slider(string name, GameObject parent, GameObject receiver, string function)
 	{
 		UISlider slider = Obj(name, parent).AddComponent<UISlider>();
@@ -134,11 +144,7 @@ static class Scenes
 		Button("GameSelectBackButton", select, menuObj, "BackToMainMenu");
 
 		GameObject options = menu.OptionsPanel = Obj("OptionsPanel", root, false);
-		Switch("acceleratorOnOF", options, menuObj, "AcceleratorOn");
-		Switch("kormanyOnOf", options, menuObj, "KormanyOn");
-		Switch("LeftControl", options, menuObj, "LeftControlOn");
-		Switch("RightControl", options, menuObj, "RightContollOn");
-		Button("shadowOn", options, menuObj, "DisableShadow");
+		ControlOptions(options, menuObj);
 		Slider("Slider_sen", options, menuObj, "OnSliderChangesen");
 		Slider("Slider_music", options, menuObj, "OnSliderChangemusic");
 		Slider("Slider_sfx", options, menuObj, "OnSliderChangesfx");
@@ -343,11 +349,7 @@ static class Scenes
 		Button("CancelButton", panel, null, "Button_Cancel");
 		Button("RestartButton", panel, null, "Button_Restart");
 		Button("ReturnToMainMenu", panel, null, "Button_ReturnToMain");
-		Switch("acceleratorOnOF", panel, null, "AcceleratorOn");
-		Switch("kormanyOnOf", panel, null, "KormanyOn");
-		Switch("LeftControl", panel, null, "LeftControlOn");
-		Switch("RightControl", panel, null, "RightContollOn");
-		Button("shadowOn", panel, null, "DisableShadow");
+		ControlOptions(panel, null);
 		return panel;
 	}
 

@@ -54,6 +54,12 @@ public abstract class GameTest : IDisposable
 		return output.ToString();
 	}
 
+	/// <summary>A Globals made as the game makes it, loading the progress file.</summary>
+	protected static Globals NewGlobals()
+	{
+		return new GameObject("Global").AddComponent<Globals>();
+	}
+
 	protected static Globals Global { get { return GameObject.Find("Global").GetComponent<Globals>(); } }
 
 	protected static T Get<T>(string name) where T : Component

@@ -4,11 +4,6 @@ using Xunit;
 
 public class GlobalsTests : GameTest
 {
-	static Globals NewGlobals()
-	{
-		return new GameObject("Global").AddComponent<Globals>();
-	}
-
 	[Fact]
 	public void ProgressIsSavedAndLoadedBackAndAnotherVersionKeepsDefaults()
 	{

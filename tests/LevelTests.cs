@@ -153,7 +153,7 @@ public class LevelTests : GameTest
 		Assert.Equal(1, Global.gameLeague[0, 1]);
 
 		Engine.Reset();
-		Globals saved = new GameObject("Global").AddComponent<Globals>();
+		Globals saved = NewGlobals();
 		Assert.Equal(3, saved.gameLeagueStar[0, 0]);
 	}
 

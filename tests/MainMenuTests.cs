@@ -53,7 +53,7 @@ public class MainMenuTests : GameTest
 		Play("click OptionsBackButton");
 
 		Engine.Reset();
-		Globals loaded = new GameObject("Global").AddComponent<Globals>();
+		Globals loaded = NewGlobals();
 		Assert.True(loaded.player_EnableAccelerator);
 		Assert.True(loaded.player_leftControl);
 		Assert.Equal(25f, loaded.MusicValue);

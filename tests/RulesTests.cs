@@ -5,11 +5,6 @@ using Xunit;
 /// <summary>The rules the jobs rest on, straight on the game classes.</summary>
 public class RulesTests : GameTest
 {
-	static Globals NewGlobals()
-	{
-		return new GameObject("Global").AddComponent<Globals>();
-	}
-
 	[Fact]
 	public void SpeedStarsFollowTheLevelsThresholdsInclusive()
 	{
