@@ -293,8 +293,8 @@ public class CarControll : MonoBehaviour {
 	private void CalculateSpeed()
 	{
 		float speedRPM = (BackLeftWheel.rpm+BackRightWheel.rpm) / 2;
-		float distTravelled = speedRPM / BackLeftWheel.radius;
-		// Wheel rpm divided by radius, then scaled by 2, 3.6 and 60 and divided by 1000 to give
+		float distTravelled = speedRPM * BackLeftWheel.radius;
+		// Wheel rpm times radius, then scaled by 2, 3.6 and 60 and divided by 1000 to give
 		// the displayed speed.
 		speed = (distTravelled * 2f * 3.6f * 60f) / 1000f;
 	}

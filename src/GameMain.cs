@@ -23,6 +23,7 @@ public class GameMain : MonoBehaviour {
 	public bool bGasPressed;
 	/////Timer
 	public bool bEnableTimer;
+	bool bTimerEnabledBeforePause;
 	public bool bHalfwayDone;
 	public double LowPassKernelWidthInSeconds = 1;
 	public double restSeconds;
@@ -1451,6 +1452,7 @@ public class GameMain : MonoBehaviour {
 	
 	void PauseButtonClicked () {
 		
+		bTimerEnabledBeforePause = bEnableTimer;
 		bEnableTimer = false;
 		
 		
@@ -1521,8 +1523,8 @@ public class GameMain : MonoBehaviour {
 			}
 		}
 		
-		// Resuming restarts the timer from its current value; restSeconds is not reset.
-		bEnableTimer = true;			
+		// Resuming runs the timer on from its current value only if it ran before the pause.
+		bEnableTimer = bTimerEnabledBeforePause;			
 	}
 
 	void LoadNextLevel() {
@@ -1886,15 +1888,14 @@ public class GameMain : MonoBehaviour {
 	
 	
 	public string GetFormattedTime(float time) {
-		// Seconds are taken from the ceiling of the time, so 12.34 s shows as 00:13:34
-		// (minutes:seconds:hundredths), and the hundredths come from the unrounded value.
-		int timeCeil = Mathf.CeilToInt(time);
-		int s =  timeCeil % 60;
-		int m = timeCeil / 60 % 60;
+		// Whole seconds, so 12.34 s shows as 00:12:34 (minutes:seconds:hundredths).
+		int timeFloor = Mathf.FloorToInt(time);
+		int s =  timeFloor % 60;
+		int m = timeFloor / 60 % 60;
 		int mss = (int)(time * 100) % 100;
 		
 		// h is computed but never used in the returned string.
-		int h = (timeCeil / 60 / 24) % 60;
+		int h = (timeFloor / 60 / 24) % 60;
 		return string.Format("{0:00}:{1:00}:{2:00}", m ,s ,mss);
 	}
 	
@@ -1904,16 +1905,13 @@ public class GameMain : MonoBehaviour {
 		}
 				
 		///TimeLabel
-		int timeCeil = Mathf.CeilToInt((float)restSeconds);
-		int seconds =  timeCeil % 60;
-		int minutes = timeCeil / 60 % 60;
-		// Remainder of hundredths after taking whole seconds, using the ceiling so (seconds - 1)
-		// corrects for it; e.g. 12.34 s gives timeCeil 13, seconds 13, 1234 - 1200 = 34
-		// hundredths. At exact whole seconds this yields 100, and across a minute boundary seconds
-		// wraps to 0, so the value can exceed two digits.
-		int miliseconds = (int)(restSeconds * 100) - (seconds - 1) * 100 - minutes * 6000;
+		int timeFloor = (int)restSeconds;
+		int seconds =  timeFloor % 60;
+		int minutes = timeFloor / 60 % 60;
+		// Hundredths left after the whole seconds; e.g. 12.34 s gives 34.
+		int miliseconds = (int)(restSeconds * 100) % 100;
 		
-		int hour = (timeCeil / 60 / 24) % 60;
+		int hour = (timeFloor / 60 / 24) % 60;
 		if(mGlobal != null && TimeLabel != null) {
 			if(bEnableTimer) {
 				TimeLabel.GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}", minutes ,seconds ,miliseconds);

@@ -594,7 +594,7 @@ public class Globals : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs every frame. A level unlocks once the previous one has at least 2 stars. Passing level
+	/// Runs every frame. A level unlocks once the previous one has at least 2 stars. Unlocking level
 	/// 9 also unlocks level 10. The first failing level stops the unlocking of later leagues, yet
 	/// leagues already flagged are never relocked.
 	/// </summary>

@@ -487,12 +487,12 @@ public class MainMenu : MonoBehaviour
 	
 	private void OnMode_XXL()
 	{
-	    // CurrentLiga is set before the guards, so it changes even when the click is then ignored.
-	    mGlobals.CurrentLiga = 5;
 	    if(mGlobals.bMessagePanelOpened )
 	        return;
 		if(mGlobals.bAssetsBeginLoading)
 		    return;
+
+		mGlobals.CurrentLiga = 5;
 		
 		if(!mGlobals.bPracticeModeEnabled)
 		{

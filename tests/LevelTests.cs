@@ -64,6 +64,8 @@ public class LevelTests : GameTest
 		Assert.True(Car.EngineRPM > 0f);
 		Assert.True(Car.CurrentGear > 0);
 		Assert.True(Car.audio.pitch > 1f);
+		// The speed the car works out from its wheels' rpm and radius is about the body's km/h.
+		Assert.InRange(Mathf.Abs(Car.GetCurrSpeed()) / (Car.rigidbody.velocity.magnitude * 3.6f), 0.9f, 1.2f);
 		Play("release gaspedal", "press brakepedal", "wait 10");
 		Assert.True(Get<Renderer>("BrakeLightLeft").enabled);
 		Assert.Equal(0f, Car.rigidbody.velocity.magnitude);
@@ -226,6 +228,11 @@ public class LevelTests : GameTest
 		Assert.True(Shown("IngameMenuLeft"));
 		Assert.False(Car.rigidbody.isKinematic);
 		Assert.True(Main.restSeconds > seconds);
+		// Paused before the lap line starts the timer, resuming leaves it off.
+		Main.bEnableTimer = false;
+		Main.restSeconds = 0;
+		Play("click pauseButton_l", "click CancelButton", "wait 1");
+		Assert.Equal(0, Main.restSeconds);
 
 		Play("wait 60");
 		Assert.Contains("Chartboost showInterstitial", Play("click pauseButton_l"));
@@ -265,11 +272,17 @@ public class LevelTests : GameTest
 		StartLevel();
 		Assert.True(Shown("IngameMenuLeft"));
 		Assert.False(Shown("IngameMenuRight"));
-		Assert.Equal("01:16:50", Get<UILabel>("bestTime_l").text);
+		Assert.Equal("01:15:50", Get<UILabel>("bestTime_l").text);
 		UILabel time = Get<UILabel>("TimeLabel_l");
 		Play("wait 2");
 		Assert.StartsWith("00:0", time.text);
 		Assert.NotEqual("00:00:00", time.text);
+		Main.restSeconds = 12.5;
+		Main.gameObject.SendMessage("OnGUI");
+		Assert.Equal("00:12:50", time.text);
+		Main.restSeconds = 13;
+		Main.gameObject.SendMessage("OnGUI");
+		Assert.Equal("00:13:00", time.text);
 		Play("click pauseButton_l");
 		Assert.Equal("00:00:00", time.text);
 	}

@@ -67,7 +67,7 @@ public class MainMenuTests : GameTest
 		Assert.Equal(0.4f, Get<UISlicedSprite>("Background").color.r);
 		Play("net carrier", "click NoviceButton");
 		Assert.Equal("No Internet access! Please try again later.", Get<UILabel>("MessageText").text);
-		Play("click TankerButton");
+		Play("click TankerButton", "click XXLButton");
 		Assert.Equal(1, Global.CurrentLiga);
 		Play("click MessageOkButton");
 		Assert.False(Shown("MessagePanel"));

@@ -44,11 +44,11 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
-	public void FormattedTimeCeilsTheSecondsAndKeepsTheHundredths()
+	public void FormattedTimeShowsWholeSecondsAndHundredths()
 	{
 		GameMain main = new GameObject("Player").AddComponent<GameMain>();
-		Assert.Equal("00:13:34", main.GetFormattedTime(12.34f));
-		Assert.Equal("01:16:50", main.GetFormattedTime(75.5f));
+		Assert.Equal("00:12:34", main.GetFormattedTime(12.34f));
+		Assert.Equal("01:15:50", main.GetFormattedTime(75.5f));
 	}
 
 	[Fact]
