@@ -148,7 +148,7 @@ namespace UnityEngine
 			if (activeInHierarchy)
 				foreach (Component c in components.ToArray())
 					if (c is MonoBehaviour && !c.destroyed)
-						received |= Engine.Call((MonoBehaviour)c, methodName, value, true);
+						received |= Engine.Call((MonoBehaviour)c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
