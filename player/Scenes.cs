@@ -253,9 +253,11 @@ static class Scenes
 
 	static void Cameras(GameObject truck)
 	{
+		// The chase and top-down cameras sit beside the truck, under its parent.
+		GameObject holder = truck.transform.parent ? truck.transform.parent.gameObject : null;
 		Camera("tetokamera", truck, 0f, 4f, -2f);
-		Camera("3rdpersonkamera", truck.transform.parent ? truck.transform.parent.gameObject : null, 0f, 8f, -10f).AddComponent<CameraAttacher>().target = truck.transform;
-		Camera("topdownkamera", truck.transform.parent ? truck.transform.parent.gameObject : null, 0f, 25f, -20f).AddComponent<CameraHelper>().targeti = truck.transform;
+		Camera("3rdpersonkamera", holder, 0f, 8f, -10f).AddComponent<CameraAttacher>().target = truck.transform;
+		Camera("topdownkamera", holder, 0f, 25f, -20f).AddComponent<CameraHelper>().targeti = truck.transform;
 		Camera("tolatoCam", truck, 0f, 3f, 6f);
 		Camera("tolatoCam2", truck, 0f, 2f, 5.5f);
 	}
@@ -299,11 +301,13 @@ static class Scenes
 		main.truck5 = trucks[4];
 	}
 
-	static void Pedal(string name, GameObject parent, string pressed, string released, float x)
+	// A HUD control that sends one message when pressed and another when let go.
+	static GameObject Held(string name, GameObject parent, string pressed, string released, float x, float y)
 	{
-		GameObject o = At(Box(Obj(name, parent), 0.1f, 0.1f, 0.1f), x, 0.2f, 5f);
+		GameObject o = At(Box(Obj(name, parent), 0.1f, 0.1f, 0.1f), x, y, 5f);
 		Message(o, null, pressed, Trigger.OnPressTrue);
 		Message(o, null, released, Trigger.OnPressFalse);
+		return o;
 	}
 
 	// The steering wheel sits where GameMain expects its centre for the layout and hand.
@@ -315,17 +319,15 @@ static class Scenes
 		float pedalX = left ? 0.8f : 0.2f;
 		Button("cameraSelector" + s, menu, null, "OnChangeCamera");
 		Button("pauseButton" + s, menu, null, "PauseButtonClicked");
-		Pedal("gaspedal" + s, menu, "GasPressed", "GasReleased", pedalX + 0.1f);
-		Pedal("brakepedal" + s, menu, "BrakePressed", "BrakeReleased", pedalX - 0.1f);
+		Held("gaspedal" + s, menu, "GasPressed", "GasReleased", pedalX + 0.1f, 0.2f);
+		Held("brakepedal" + s, menu, "BrakePressed", "BrakeReleased", pedalX - 0.1f, 0.2f);
 		Button("StopEngineButton" + s, menu, null, "StopEngine");
 		Button("TapToContinue" + s, menu, null, "TapToContinue");
 		Button("TapToContinue2" + s, menu, null, "TapToContinue");
-		GameObject gear = At(Box(Obj("Sebvalto" + s, menu), 0.1f, 0.1f, 0.1f), pedalX, 0.4f, 5f);
+		GameObject gear = Held("Sebvalto" + s, menu, "SebvOnPress", "SebvOnRelease", pedalX, 0.4f);
 		sebvaltoHelp shift = gear.AddComponent<sebvaltoHelp>();
 		shift.forwardImage = Obj("forward", gear);
 		shift.reverseImage = Obj("reverse", gear);
-		Message(gear, null, "SebvOnPress", Trigger.OnPressTrue);
-		Message(gear, null, "SebvOnRelease", Trigger.OnPressFalse);
 		GameObject wheel = At(Box(Obj("kormany", menu), 0.2f, 0.3f, 1f), wheelX, 0.17f, 5f);
 		Message(wheel, null, "KormanyPressed", Trigger.OnPressTrue);
 		Message(wheel, null, "KormanyReleased", Trigger.OnPressFalse);
