@@ -137,7 +137,7 @@ public class GameMain : MonoBehaviour {
 	private void Awake() {
 		GameObject globObj =  GameObject.Find("Global");
 		if(globObj != null) {
-			mGlobal = globObj.GetComponent<Globals>() as Globals;
+			mGlobal = globObj.GetComponent<Globals>();
 		}
 		if(mGlobal != null) {		
 			if(mGlobal.bIphone5) {
@@ -147,7 +147,7 @@ public class GameMain : MonoBehaviour {
 				
 				
 				bEnableAccelerator = mGlobal.player_EnableAccelerator;
-				LowPassKernelWidthInSeconds = (double)mGlobal.accSenssitivity;
+				LowPassKernelWidthInSeconds = mGlobal.accSenssitivity;
 				
 				mGlobal.bNextlevelreturn = false;
 				
@@ -160,7 +160,7 @@ public class GameMain : MonoBehaviour {
 				
 				
 				bEnableAccelerator = mGlobal.player_EnableAccelerator;
-				LowPassKernelWidthInSeconds = (double)mGlobal.accSenssitivity;
+				LowPassKernelWidthInSeconds = mGlobal.accSenssitivity;
 				
 				mGlobal.bNextlevelreturn = false;
 				
@@ -174,7 +174,7 @@ public class GameMain : MonoBehaviour {
 				
 				
 				bEnableAccelerator = mGlobal.player_EnableAccelerator;
-				LowPassKernelWidthInSeconds = (double)mGlobal.accSenssitivity;
+				LowPassKernelWidthInSeconds = mGlobal.accSenssitivity;
 				
 				mGlobal.bNextlevelreturn = false;
 				
@@ -186,7 +186,7 @@ public class GameMain : MonoBehaviour {
 				Application.LoadLevelAdditive("ingame_menu_left");
 				
 				bEnableAccelerator = mGlobal.player_EnableAccelerator;
-				LowPassKernelWidthInSeconds = (double)mGlobal.accSenssitivity;
+				LowPassKernelWidthInSeconds = mGlobal.accSenssitivity;
 				
 				mGlobal.bNextlevelreturn = false;
 				
@@ -263,13 +263,13 @@ public class GameMain : MonoBehaviour {
 			
 		GameObject HudCameraObj =  GameObject.Find("HudCamera");
 		if(HudCameraObj != null) {
-			HudCamera = HudCameraObj.GetComponent<Camera>() as Camera;
+			HudCamera = HudCameraObj.GetComponent<Camera>();
 		}
 		
 		SteeringWheel = GameObject.Find("kormany");
 		if(SteeringWheel != null) {
 			
-			UIButtonMessage[] components = (UIButtonMessage[])SteeringWheel.GetComponents<UIButtonMessage>();
+			UIButtonMessage[] components = SteeringWheel.GetComponents<UIButtonMessage>();
 			foreach (UIButtonMessage c in components)
 				c.target = gameObject;
 		}
@@ -373,24 +373,24 @@ public class GameMain : MonoBehaviour {
 		
     	
     	if(thirdPersonCamObj != null) {
-			thirdPersonCam = thirdPersonCamObj.GetComponent<Camera>() as Camera;
+			thirdPersonCam = thirdPersonCamObj.GetComponent<Camera>();
 		}
     	
     	if(tetoCamObj != null) {
-			tetoCam = tetoCamObj.GetComponent<Camera>() as Camera;
+			tetoCam = tetoCamObj.GetComponent<Camera>();
 		}
 		
 		if(topDownCamObj != null) {
-			topDownCam = topDownCamObj.GetComponent<Camera>() as Camera;
+			topDownCam = topDownCamObj.GetComponent<Camera>();
 		}
 		
 		
 		if(tolatoCamObj != null) {
-			tolatoCam = tolatoCamObj.GetComponent<Camera>() as Camera;
+			tolatoCam = tolatoCamObj.GetComponent<Camera>();
 		}
 		
 		if(tolatoCamObj2 != null) {
-			tolatoCam2 = tolatoCamObj2.GetComponent<Camera>() as Camera;
+			tolatoCam2 = tolatoCamObj2.GetComponent<Camera>();
 		}
 		
 		
@@ -511,7 +511,7 @@ public class GameMain : MonoBehaviour {
 		if(LevelStartPanel != null) {
 			GameObject startButton = GameObject.Find("StartlButton");
 			if(startButton != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])startButton.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = startButton.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -608,7 +608,7 @@ public class GameMain : MonoBehaviour {
 	void KormanyPressed () {
 		
 		if(PlayerCar != null) {
-			CarControll Car =    PlayerCar.GetComponent<CarControll>()  as CarControll;
+			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			if(Car != null) {
 				Car.bUseSteer = true;
 				
@@ -625,7 +625,7 @@ public class GameMain : MonoBehaviour {
 
 	void KormanyReleased(){
 		if(PlayerCar != null) {
-			CarControll Car =    PlayerCar.GetComponent<CarControll>()  as CarControll;
+			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			if(Car != null) {
 				Car.bUseSteer = false;
 			}
@@ -783,14 +783,14 @@ public class GameMain : MonoBehaviour {
 			
 			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, new Vector3(0.0f, 0.0f, 1.0f));
 			
-			CarControll Car = PlayerCar.GetComponent<CarControll>() as CarControll;
+			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			// Normalised to -1..1 for the car, e.g. 270 degrees gives 0.5.
 			Car.steerButtons = steerAlpha / fullRot;
 
 		}else {
 			// While the wheel is not held, the on-screen wheel follows the car's own steer value
 			// instead of driving it.
-			CarControll Car = PlayerCar.GetComponent<CarControll>() as CarControll;
+			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			steerAlpha = Car.steerButtons * fullRot;
 			
 			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, new Vector3(0.0f, 0.0f, 1.0f));
@@ -800,7 +800,7 @@ public class GameMain : MonoBehaviour {
 	
 	void UpdateSteeringWheel() {
 		if(PlayerCar != null) {
-			CarControll Car = PlayerCar.GetComponent<CarControll>() as CarControll;
+			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			
 			steerAlpha = Car.steerButtons * fullRot;
 			
@@ -887,7 +887,7 @@ public class GameMain : MonoBehaviour {
 		GameObject cameraSelector = GameObject.Find("cameraSelector_l");
 			if(cameraSelector != null) {
 					
-				UIButtonMessage[] components = (UIButtonMessage[])cameraSelector.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = cameraSelector.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 					
@@ -898,7 +898,7 @@ public class GameMain : MonoBehaviour {
 			GameObject pauseButton = GameObject.Find("pauseButton_l");
 			if(pauseButton != null) {
 					
-				UIButtonMessage[] components = (UIButtonMessage[])pauseButton.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = pauseButton.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -909,7 +909,7 @@ public class GameMain : MonoBehaviour {
 		
 		GameObject gaspedal = GameObject.Find("gaspedal_l");
 		if(gaspedal != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])gaspedal.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = gaspedal.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -919,7 +919,7 @@ public class GameMain : MonoBehaviour {
 		
 		GameObject brakepedal = GameObject.Find("brakepedal_l");
 		if(brakepedal != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])brakepedal.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = brakepedal.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -931,7 +931,7 @@ public class GameMain : MonoBehaviour {
 		
 		StopEngineButton_l = GameObject.Find("StopEngineButton_l");
 		if(StopEngineButton_l != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])StopEngineButton_l.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = StopEngineButton_l.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 				StopEngineButton_l.SetActive(false);
@@ -939,7 +939,7 @@ public class GameMain : MonoBehaviour {
 		///TapToContinueButton
 		TapToContinueButton_l = GameObject.Find("TapToContinue_l");
 		if(TapToContinueButton_l != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])TapToContinueButton_l.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = TapToContinueButton_l.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 				TapToContinueButton_l.SetActive(false);
@@ -947,7 +947,7 @@ public class GameMain : MonoBehaviour {
 		
 		TapToContinueButton2_l = GameObject.Find("TapToContinue2_l");
 		if(TapToContinueButton2_l != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])TapToContinueButton2_l.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = TapToContinueButton2_l.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 				TapToContinueButton2_l.SetActive(false);
@@ -979,7 +979,7 @@ public class GameMain : MonoBehaviour {
 		GameObject cameraSelector = GameObject.Find("cameraSelector");
 			if(cameraSelector != null) {
 					
-				UIButtonMessage[] components = (UIButtonMessage[])cameraSelector.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = cameraSelector.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -989,7 +989,7 @@ public class GameMain : MonoBehaviour {
 			GameObject pauseButton = GameObject.Find("pauseButton");
 			if(pauseButton != null) {
 					
-				UIButtonMessage[] components = (UIButtonMessage[])pauseButton.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = pauseButton.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -1000,7 +1000,7 @@ public class GameMain : MonoBehaviour {
 		
 		GameObject gaspedal = GameObject.Find("gaspedal");
 		if(gaspedal != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])gaspedal.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = gaspedal.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -1010,7 +1010,7 @@ public class GameMain : MonoBehaviour {
 		
 		GameObject brakepedal = GameObject.Find("brakepedal");
 		if(brakepedal != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])brakepedal.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = brakepedal.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 			}
@@ -1022,7 +1022,7 @@ public class GameMain : MonoBehaviour {
 		
 		StopEngineButton_r = GameObject.Find("StopEngineButton");
 		if(StopEngineButton_r != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])StopEngineButton_r.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = StopEngineButton_r.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 				StopEngineButton_r.SetActive(false);
@@ -1030,7 +1030,7 @@ public class GameMain : MonoBehaviour {
 		///TapToContinueButton
 		TapToContinueButton_r = GameObject.Find("TapToContinue");
 		if(TapToContinueButton_r != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])TapToContinueButton_r.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = TapToContinueButton_r.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 				TapToContinueButton_r.SetActive(false);
@@ -1038,7 +1038,7 @@ public class GameMain : MonoBehaviour {
 		
 		TapToContinueButton2_r = GameObject.Find("TapToContinue2");
 		if(TapToContinueButton2_r != null) {
-				UIButtonMessage[] components = (UIButtonMessage[])TapToContinueButton2_r.GetComponents<UIButtonMessage>();
+				UIButtonMessage[] components = TapToContinueButton2_r.GetComponents<UIButtonMessage>();
 				foreach (UIButtonMessage c in components)
 					c.target = gameObject;
 				TapToContinueButton2_r.SetActive(false);
@@ -1074,7 +1074,7 @@ public class GameMain : MonoBehaviour {
 				
 				GameObject audioObj = GameObject.Find("Tolatas_audio");
 				if(audioObj != null) {
-					AudioSource audio = (AudioSource)audioObj.GetComponent<AudioSource>()  as AudioSource;
+					AudioSource audio = audioObj.GetComponent<AudioSource>();
 					audio.Stop();
 				}
 				
@@ -1108,7 +1108,7 @@ public class GameMain : MonoBehaviour {
 				
 				GameObject audioObj = GameObject.Find("Tolatas_audio");
 				if(audioObj != null) {
-					AudioSource audio = (AudioSource)audioObj.GetComponent<AudioSource>() as AudioSource;
+					AudioSource audio = audioObj.GetComponent<AudioSource>();
 					audio.Play();
 				}
 				
@@ -1389,7 +1389,7 @@ public class GameMain : MonoBehaviour {
 				
 				GameObject cancelButton = GameObject.Find("CancelButton");
 				if(cancelButton != null) {
-					UIButtonMessage components = (UIButtonMessage)cancelButton.GetComponent<UIButtonMessage>();
+					UIButtonMessage components = cancelButton.GetComponent<UIButtonMessage>();
 					components.target = gameObject;
 					
 				}
@@ -1397,49 +1397,49 @@ public class GameMain : MonoBehaviour {
 					 
 					GameObject restartButton = GameObject.Find("RestartButton");
 					if(restartButton != null) {
-						UIButtonMessage components = (UIButtonMessage)restartButton.GetComponent<UIButtonMessage>();
+						UIButtonMessage components = restartButton.GetComponent<UIButtonMessage>();
 						components.target = gameObject;
 						
 					}
 						  
 						GameObject mainMenuButton = GameObject.Find("ReturnToMainMenu");
 						if(mainMenuButton != null) {
-							UIButtonMessage components = (UIButtonMessage)mainMenuButton.GetComponent<UIButtonMessage>();
+							UIButtonMessage components = mainMenuButton.GetComponent<UIButtonMessage>();
 							components.target = gameObject;
 							
 						}
 						
 							GameObject acceleratorOnOF = GameObject.Find("acceleratorOnOF");
 							if(acceleratorOnOF != null) {
-								UIButtonMessage components = (UIButtonMessage)acceleratorOnOF.GetComponent<UIButtonMessage>();
+								UIButtonMessage components = acceleratorOnOF.GetComponent<UIButtonMessage>();
 								components.target = gameObject;
 								
 							}
 							
 							GameObject kormanyOnOf = GameObject.Find("kormanyOnOf");
 							if(kormanyOnOf != null) {
-								UIButtonMessage components = (UIButtonMessage)kormanyOnOf.GetComponent<UIButtonMessage>();
+								UIButtonMessage components = kormanyOnOf.GetComponent<UIButtonMessage>();
 								components.target = gameObject;
 								
 							}
 							
 							GameObject leftControl = GameObject.Find("LeftControl");
 							if(leftControl != null) {
-								UIButtonMessage components = (UIButtonMessage)leftControl.GetComponent<UIButtonMessage>();
+								UIButtonMessage components = leftControl.GetComponent<UIButtonMessage>();
 								components.target = gameObject;
 								
 							}
 							
 							GameObject rightControl = GameObject.Find("RightControl");
 							if(rightControl != null) {
-								UIButtonMessage components = (UIButtonMessage)rightControl.GetComponent<UIButtonMessage>();
+								UIButtonMessage components = rightControl.GetComponent<UIButtonMessage>();
 								components.target = gameObject;
 								
 							}
 							
 							GameObject shadowOn = GameObject.Find("shadowOn");
 							if(shadowOn != null) {
-								UIButtonMessage components = (UIButtonMessage)shadowOn.GetComponent<UIButtonMessage>();
+								UIButtonMessage components = shadowOn.GetComponent<UIButtonMessage>();
 								components.target = gameObject;
 								
 							}
@@ -1474,7 +1474,7 @@ public class GameMain : MonoBehaviour {
 
 		GameObject audioObj = GameObject.Find("Tolatas_audio");
 		if(audioObj != null) {
-			AudioSource audio = (AudioSource)audioObj.GetComponent<AudioSource>() as AudioSource;
+			AudioSource audio = audioObj.GetComponent<AudioSource>();
 			audio.Stop();
 		}
 	}
@@ -1508,7 +1508,7 @@ public class GameMain : MonoBehaviour {
 			}
 		}
 		
-		Destroy((UnityEngine.Object)PausePanel);
+		Destroy(PausePanel);
 		PausePanel = null;
 		
 		if(PlayerCar != null) {
@@ -1518,7 +1518,7 @@ public class GameMain : MonoBehaviour {
 		if(sebvButtonON == true) {
 			GameObject audioObj = GameObject.Find("Tolatas_audio");
 			if(audioObj != null) {
-				AudioSource audio = (AudioSource)audioObj.GetComponent<AudioSource>() as AudioSource;
+				AudioSource audio = audioObj.GetComponent<AudioSource>();
 				audio.Play();
 			}
 		}
@@ -1537,10 +1537,10 @@ public class GameMain : MonoBehaviour {
 	void Button_Restart() {
 		
 		if(PausePanel != null) {
-			Destroy((UnityEngine.Object)PausePanel);
+			Destroy(PausePanel);
 		}
 		if(FinishPanel != null) {
-			Destroy((UnityEngine.Object)FinishPanel);	
+			Destroy(FinishPanel);	
 		}
 		
 		
@@ -1594,10 +1594,10 @@ public class GameMain : MonoBehaviour {
 	void Button_Restart2() {
 		
 		if(PausePanel != null) {
-			Destroy((UnityEngine.Object)PausePanel);
+			Destroy(PausePanel);
 		}
 		if(FinishPanel != null) {
-			Destroy((UnityEngine.Object)FinishPanel);
+			Destroy(FinishPanel);
 		}
 		
 		if(mGlobal != null) {
@@ -1658,10 +1658,10 @@ public class GameMain : MonoBehaviour {
 		// Levels per league are capped at 10; on the last level this button does nothing.
 		if(mGlobal.CurreltLevel < 10) { //10=level number
 			if(PausePanel != null) {
-				Destroy((UnityEngine.Object)PausePanel);
+				Destroy(PausePanel);
 			}
 			if(FinishPanel != null) {
-				Destroy((UnityEngine.Object)FinishPanel);	
+				Destroy(FinishPanel);	
 			}
 			
 			mGlobal.CurreltLevel++;
@@ -1761,7 +1761,7 @@ public class GameMain : MonoBehaviour {
 		
 		GameObject audioObj = GameObject.Find("Tolatas_audio");
 		if(audioObj != null) {
-			AudioSource audio = (AudioSource)audioObj.GetComponent<AudioSource>() as AudioSource;
+			AudioSource audio = audioObj.GetComponent<AudioSource>();
 			audio.Stop();
 		}
 		
@@ -1973,7 +1973,7 @@ public class GameMain : MonoBehaviour {
 		if(levelTargetObj != null) {
 			
 			
-			BoxCollider col1 = levelTargetObj.GetComponent<BoxCollider>() as BoxCollider;
+			BoxCollider col1 = levelTargetObj.GetComponent<BoxCollider>();
 			
 			Bounds bounds1 = col1.bounds;
             Rect rect1 = new Rect(bounds1.center.x - (bounds1.size.x + pad) / 2f,
@@ -1983,10 +1983,10 @@ public class GameMain : MonoBehaviour {
 			
 			
 			
-			BoxCollider col2 = PlayerCar.GetComponent<BoxCollider>() as BoxCollider;
+			BoxCollider col2 = PlayerCar.GetComponent<BoxCollider>();
 			GameObject carColliderHelperObj = PlayerCar.GetComponent<CarControll>().ColliderHelperObject;
 			if(carColliderHelperObj != null) {
-				col2 = carColliderHelperObj.GetComponent<BoxCollider>() as BoxCollider;
+				col2 = carColliderHelperObj.GetComponent<BoxCollider>();
 			}
 			Bounds bounds2 = col2.bounds;
             Rect rect2 = new Rect(bounds2.center.x - bounds2.size.x / 2f,
@@ -2028,7 +2028,7 @@ public class GameMain : MonoBehaviour {
 		
 		
 			float pad = 0.0f;
-			BoxCollider col1 = levelTargetObj.GetComponent<BoxCollider>() as BoxCollider;
+			BoxCollider col1 = levelTargetObj.GetComponent<BoxCollider>();
 			
 			
 			Bounds bounds1 = col1.bounds;
@@ -2037,10 +2037,10 @@ public class GameMain : MonoBehaviour {
                                  bounds1.size.x + pad,
                                  bounds1.size.z + pad);
 			
-			BoxCollider col2 = PlayerCar.GetComponent<BoxCollider>() as BoxCollider;
+			BoxCollider col2 = PlayerCar.GetComponent<BoxCollider>();
 			GameObject carColliderHelperObj = PlayerCar.GetComponent<CarControll>().ColliderHelperObject;
 			if(carColliderHelperObj != null) {
-				col2 = carColliderHelperObj.GetComponent<BoxCollider>() as BoxCollider;
+				col2 = carColliderHelperObj.GetComponent<BoxCollider>();
 			}
 			Bounds bounds2 = col2.bounds;
 			Rect rect2 = new Rect(bounds2.center.x - bounds2.size.x / 2f,
@@ -2099,7 +2099,7 @@ public class GameMain : MonoBehaviour {
 		bool bCanCheck = true;
 		if(bEnableTargetCheck) {
 			if(levelTargetObj != null) {
-				TargetColliderHelper helper = levelTargetObj.GetComponent<TargetColliderHelper>() as TargetColliderHelper;
+				TargetColliderHelper helper = levelTargetObj.GetComponent<TargetColliderHelper>();
 				if(helper != null) {
 					if(LevelIsReverseParking) {
 						if(!helper.bBackisFirst) {
@@ -2115,7 +2115,7 @@ public class GameMain : MonoBehaviour {
 		
 		
 			if(levelTargetObj != null) {
-				TargetColliderHelper helper = levelTargetObj.GetComponent<TargetColliderHelper>() as TargetColliderHelper;
+				TargetColliderHelper helper = levelTargetObj.GetComponent<TargetColliderHelper>();
 				if(helper != null) {
 					// When neither end is inside the target any more, the entry order and the
 					// accuracy reset.

@@ -494,7 +494,7 @@ public class Globals : MonoBehaviour {
 		
 	
 		
-		bgEffect = (AudioSource)transform.GetComponent<AudioSource>();
+		bgEffect = transform.GetComponent<AudioSource>();
 	}
 
 	/// <summary>

@@ -78,7 +78,7 @@ public class MainMenu : MonoBehaviour
 			Debug.Log("screenResulution:"+Screen.width.ToString() +"-"+ Screen.height.ToString());
 			// Example ratios: 16:9 is about 1.78 and sets bIphone5, 3:2 is 1.5 and sets bNormal,
 			// 16:10 is 1.6 and sets b16per10. Any other ratio clears all three flags.
-			float AspectRatio = (float)Screen.width/(float)Screen.height;
+			float AspectRatio = (float)Screen.width/Screen.height;
 			Debug.Log("AspectRatio:"+AspectRatio);
 			
 			if(AspectRatio > 1.7f)
