@@ -56,7 +56,7 @@ public class CameraAttacher : MonoBehaviour {
 		// Convert the angle into a rotation
 		Quaternion currentRotation = Quaternion.Euler(0,currentRotationAngle,0);
 	    
-		newTarget = new Vector3(target.position.x, target.position.y, target.position.z);
+		newTarget = target.position;
 		
 		// The offset moves only the look-at point; the camera height is overwritten with
 		// currentHeight below.

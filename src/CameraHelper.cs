@@ -40,7 +40,6 @@ public class CameraHelper : MonoBehaviour
 
 
 			RaycastHit hitRC;
-            hitRC = new RaycastHit();
 
             // Casts along the camera's local left; a hit lifts the camera and skips the orbit this
             // frame.

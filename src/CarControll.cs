@@ -71,7 +71,7 @@ public class CarControll : MonoBehaviour {
 		// Each call adds a new joint; RemoveJoiner destroys only the last one stored, so call it
 		// before attaching again.
 		chJoint = gameObject.AddComponent<CharacterJoint>();
-		chJoint.anchor = new Vector3(charJoinPos.x, charJoinPos.y, charJoinPos.z);
+		chJoint.anchor = charJoinPos;
 		chJoint.axis = new Vector3(0.0f, 1.0f, 0.0f);
 		chJoint.swingAxis = new Vector3(1.0f, 0.0f, 0.0f);
 		SoftJointLimit lowerSoftJointLimit = new SoftJointLimit();

@@ -276,13 +276,9 @@ public class GameMain : MonoBehaviour {
 			
 			
 			if(SteeringWheel != null) {
-				OrigRotation = new Quaternion(SteeringWheel.transform.localRotation.x,
-											SteeringWheel.transform.localRotation.y, 
-											SteeringWheel.transform.localRotation.z, 
-											SteeringWheel.transform.localRotation.w);
+				OrigRotation = SteeringWheel.transform.localRotation;
 				
-				kormanyCenter = new Vector3(  SteeringWheel.transform.position.x, 
-												SteeringWheel.transform.position.y, SteeringWheel.transform.position.z );
+				kormanyCenter = SteeringWheel.transform.position;
 				
 				// kormanyCenter is replaced by fixed viewport fractions per screen layout, because
 				// angle maths compares it with viewport touch positions, not world positions; the
@@ -615,7 +611,7 @@ public class GameMain : MonoBehaviour {
 				HandleTouchInHud(true);
 				// Starting the previous position at the current touch makes the first drag frame
 				// produce no rotation jump.
-				oldrealPos = new Vector3(realPos.x, realPos.y, realPos.z);
+				oldrealPos = realPos;
 				
 			}
 		}
@@ -779,7 +775,7 @@ public class GameMain : MonoBehaviour {
 						
 			debugTxt = String.Format(" Alpha1 {0}, Alpha2 {1}, delta {2},steerAlpha {3}", Alpha1,Alpha2,delta,steerAlpha);
 			
-			oldrealPos = new Vector3(realPos.x,realPos.y,realPos.z);
+			oldrealPos = realPos;
 			
 			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, new Vector3(0.0f, 0.0f, 1.0f));
 			
@@ -1650,8 +1646,7 @@ public class GameMain : MonoBehaviour {
 	
 	public string GetLevelName(int liga, int level) {
 		// Level number is zero-padded, e.g. liga 2, level 3 gives "liga2_level03".
-		string retval = String.Format("liga{0}_level{1:00}", liga, level);
-		return retval;
+		return String.Format("liga{0}_level{1:00}", liga, level);
 	}
 
 	void Button_NextLevel() {
@@ -1893,9 +1888,6 @@ public class GameMain : MonoBehaviour {
 		int s =  timeFloor % 60;
 		int m = timeFloor / 60 % 60;
 		int mss = (int)(time * 100) % 100;
-		
-		// h is computed but never used in the returned string.
-		int h = (timeFloor / 60 / 24) % 60;
 		return string.Format("{0:00}:{1:00}:{2:00}", m ,s ,mss);
 	}
 	
@@ -1910,8 +1902,6 @@ public class GameMain : MonoBehaviour {
 		int minutes = timeFloor / 60 % 60;
 		// Hundredths left after the whole seconds; e.g. 12.34 s gives 34.
 		int miliseconds = (int)(restSeconds * 100) % 100;
-		
-		int hour = (timeFloor / 60 / 24) % 60;
 		if(mGlobal != null && TimeLabel != null) {
 			if(bEnableTimer) {
 				TimeLabel.GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}", minutes ,seconds ,miliseconds);
@@ -1966,7 +1956,7 @@ public class GameMain : MonoBehaviour {
 	
 	/// <summary>
 	/// Editor gizmo drawing the car's and target's footprints on the ground plane and the offset
-	/// between their centres, using the same rectangles as CheckTwoRectUnion.
+	/// between their centres, from the same bounds as CheckTwoRectUnion.
 	/// </summary>
 	void OnDrawGizmosSelected() {
 		float pad = 0.0f;
@@ -1976,10 +1966,6 @@ public class GameMain : MonoBehaviour {
 			BoxCollider col1 = levelTargetObj.GetComponent<BoxCollider>();
 			
 			Bounds bounds1 = col1.bounds;
-            Rect rect1 = new Rect(bounds1.center.x - (bounds1.size.x + pad) / 2f,
-                                 bounds1.center.z - (bounds1.size.z + pad) / 2f,
-                                 bounds1.size.x + pad,
-                                 bounds1.size.z + pad);
 			
 			
 			
@@ -2027,15 +2013,10 @@ public class GameMain : MonoBehaviour {
 		
 		
 		
-			float pad = 0.0f;
 			BoxCollider col1 = levelTargetObj.GetComponent<BoxCollider>();
 			
 			
 			Bounds bounds1 = col1.bounds;
-			Rect rect1 = new Rect(bounds1.center.x - (bounds1.size.x + pad) / 2f,
-                                 bounds1.center.z - (bounds1.size.z + pad) / 2f,
-                                 bounds1.size.x + pad,
-                                 bounds1.size.z + pad);
 			
 			BoxCollider col2 = PlayerCar.GetComponent<BoxCollider>();
 			GameObject carColliderHelperObj = PlayerCar.GetComponent<CarControll>().ColliderHelperObject;
@@ -2043,10 +2024,6 @@ public class GameMain : MonoBehaviour {
 				col2 = carColliderHelperObj.GetComponent<BoxCollider>();
 			}
 			Bounds bounds2 = col2.bounds;
-			Rect rect2 = new Rect(bounds2.center.x - bounds2.size.x / 2f,
-                                 bounds2.center.z - bounds2.size.z / 2f,
-                                 bounds2.size.x,
-                                 bounds2.size.z);
 			
 			
 			Vector2 car = new Vector2(bounds2.center.x, bounds2.center.z);

@@ -126,7 +126,7 @@ public class Globals : MonoBehaviour {
 						CurrentLiga = r.ReadInt32();
 						// The saved level is read only to keep the stream position; CurreltLevel
 						// is not restored.
-						int lvl= r.ReadInt32();
+						r.ReadInt32();
 						
 						player_EnableAccelerator = r.ReadBoolean();
 						SoundFxValue = r.ReadSingle();
@@ -145,17 +145,14 @@ public class Globals : MonoBehaviour {
 						{
 							for(int j=0; j < 10; j ++)
 							{
-								int n = r.ReadInt32();
-								gameLeagueStar[i,j] = n;
+								gameLeagueStar[i,j] = r.ReadInt32();
 							}
 						}
 						for(int i=0; i < 5; i ++)
 						{
-							int n = r.ReadInt32();
-							LeagueLock[i] = n;
+							LeagueLock[i] = r.ReadInt32();
 							
-							n = r.ReadInt32();
-							loadedgameLeague[i] = n;
+							loadedgameLeague[i] = r.ReadInt32();
 						}
 					}
 					r.Close();
@@ -200,8 +197,7 @@ public class Globals : MonoBehaviour {
 				{
 					for(int j=0; j < 10; j ++)
 					{
-						int n =  gameLeague[i,j];
-						w.Write(n);
+						w.Write(gameLeague[i,j]);
 						
 						
 					}
@@ -211,16 +207,13 @@ public class Globals : MonoBehaviour {
 				{
 					for(int j=0; j < 10; j ++)
 					{
-						int n =  gameLeagueStar[i,j];
-						w.Write(n);
+						w.Write(gameLeagueStar[i,j]);
 					}
 				}
 				for(int i=0; i < 5; i ++)
 				{
-					int n = LeagueLock[i];
-					w.Write(n);
-					n = loadedgameLeague[i];
-					w.Write(n);
+					w.Write(LeagueLock[i]);
+					w.Write(loadedgameLeague[i]);
 				}
 				w.Flush();
 				w.Close();
@@ -238,9 +231,7 @@ public class Globals : MonoBehaviour {
 		
 		string filePathAndName = Application.persistentDataPath+"/TruckSim.dat";
 		Debug.Log(filePathAndName);
-		FileInfo result = new FileInfo(filePathAndName);
-		
-		return result;
+		return new FileInfo(filePathAndName);
 	}
 	
 	void OnEnable()
@@ -503,9 +494,6 @@ public class Globals : MonoBehaviour {
 	/// </summary>
 	void OnApplicationPause(bool pause)
 	{
-		string a = "aplication_paused";
-		string b = "";
-		
 		if (pause) 
 		{ 
 			
@@ -514,7 +502,6 @@ public class Globals : MonoBehaviour {
 		else 
 		{
 			
-			a = "aplication_resumed";
 			Debug.Log("APPRESUME");
 			SendFlurryEvent("app_resume",null);
 			if (bAssetsBeginLoading)

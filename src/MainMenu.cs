@@ -60,8 +60,7 @@ public class MainMenu : MonoBehaviour
     {
         // The level is padded to two digits, for example liga 3, level 7 gives "liga3_level07".
         // This must match the scene names used by Application.LoadLevel.
-        string ret = string.Format("liga{0}_level{1:00}", liga, level);
-        return ret;
+        return string.Format("liga{0}_level{1:00}", liga, level);
     }
 
     void Start()
@@ -580,8 +579,7 @@ public class MainMenu : MonoBehaviour
 			UISlider	pSlider = slidelObj.GetComponent<UISlider>();
 			if(pSlider)
 			{
-				float	val = pSlider.sliderValue;
-				mGlobals.accSenssitivity = val;
+				mGlobals.accSenssitivity = pSlider.sliderValue;
 			}
 		}
 	}
@@ -596,8 +594,7 @@ public class MainMenu : MonoBehaviour
 			{
 				// UISlider works on 0 to 1. Music and SFX are stored on 0 to 100, while
 				// sensitivity is stored unscaled.
-				float	val = pSlider.sliderValue * 100;
-				mGlobals.MusicValue = val;
+				mGlobals.MusicValue = pSlider.sliderValue * 100;
 			}
 		}
 	}
@@ -610,8 +607,7 @@ public class MainMenu : MonoBehaviour
 			UISlider	pSlider = slidelObj.GetComponent<UISlider>();
 			if(pSlider)
 			{
-				float	val = pSlider.sliderValue * 100;
-				mGlobals.SoundFxValue = val;
+				mGlobals.SoundFxValue = pSlider.sliderValue * 100;
 			}
 		}
 	}
@@ -817,7 +813,6 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							Color mycolor = mywidget.color;
     							mywidget.color = new Color(0.4f,0.4f,0.4f,1);
     						}
     						
@@ -853,7 +848,6 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							Color mycolor = mywidget.color;
     							mywidget.color = new Color(0.4f,0.4f,0.4f,1);
     						}
     						
@@ -889,7 +883,6 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							Color mycolor = mywidget.color;
     							mywidget.color = new Color(0.4f,0.4f,0.4f,1);
     						}
     						
@@ -925,7 +918,6 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							Color mycolor = mywidget.color;
     							mywidget.color = new Color(0.4f,0.4f,0.4f,1);
     						}
     						
@@ -961,7 +953,6 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							Color mycolor = mywidget.color;
     							mywidget.color = new Color(0.4f,0.4f,0.4f,1);
     						}
     						

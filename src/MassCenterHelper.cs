@@ -6,13 +6,13 @@ public class MassCenterHelper : MonoBehaviour
 
 	private void Start()
 	{
-		base.rigidbody.centerOfMass = new Vector3(CenterOfMass.x, CenterOfMass.y, CenterOfMass.z);
+		base.rigidbody.centerOfMass = CenterOfMass;
 	}
 
 	private void Update()
 	{
 		// Reapplied every frame, so edits to CenterOfMass in the Inspector or from other scripts
 		// take effect while running.
-		base.rigidbody.centerOfMass = new Vector3(CenterOfMass.x, CenterOfMass.y, CenterOfMass.z);
+		base.rigidbody.centerOfMass = CenterOfMass;
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [RequireComponent(typeof(AudioSource))]
@@ -42,7 +41,7 @@ public class carCollisonHelper : MonoBehaviour
 		if (!(theCollision.gameObject.name == "beton_centre") && !theCollision.gameObject.name.Contains("Road"))
 		{
 			// The sound plays at the struck object's position, not at the contact point.
-			Vector3 point = new Vector3(theCollision.gameObject.transform.position.x, theCollision.gameObject.transform.position.y, theCollision.gameObject.transform.position.z);
+			Vector3 point = theCollision.gameObject.transform.position;
 			if (this.gMain)
 			{
 				this.gMain.faultPoints++;
@@ -132,14 +131,7 @@ public class carCollisonHelper : MonoBehaviour
 			{
 				this.gMain.StartLap();
 			}
-			Debug.Log(string.Concat(new object[]
-			{
-				base.name,
-				". ",
-				theCollider.name,
-				" ENTER. gMain:",
-				this.gMain
-			}));
+			Debug.Log(base.name + ". " + theCollider.name + " ENTER. gMain:" + this.gMain);
 		}
 		// Only sets the flag; clearing it is left to GameMain.
 		if (theCollider.name == "triggerHALFWAY")
