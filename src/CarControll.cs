@@ -154,10 +154,10 @@ public class CarControll : MonoBehaviour {
 			// The filter factor is recomputed every tilt frame from one minus the kernel width,
 			// unlike the factor set in Start.
 			LowPassFilterFactor = (float)(AccelerometerUpdateInterval / (1.0f - gMain.LowPassKernelWidthInSeconds));
-			Vector3 a = LowPassFilterAccelerometer();
+			Vector3 tilt = LowPassFilterAccelerometer();
 			// Device orientation flips the sign of the tilt so steering matches the way the phone
 			// is held.
-			steerButtons = gMain.dDeviceOrientetion * a.x;
+			steerButtons = gMain.dDeviceOrientetion * tilt.x;
 			
 			gMain.AcceleratorValue = steerButtons;
 			

@@ -525,18 +525,18 @@ public class GameMain : MonoBehaviour {
 				}
 			}
 			
-			GameObject titlwLabel = GameObject.Find("TitleLabel");
-			if(titlwLabel != null) {
+			GameObject titleLabel = GameObject.Find("TitleLabel");
+			if(titleLabel != null) {
 				if(!mGlobal.bPracticeModeEnabled) {
 					if(LevelIsReverseParking) {
-						titlwLabel.GetComponent<UILabel>().text = "Reverse Parking!";
+						titleLabel.GetComponent<UILabel>().text = "Reverse Parking!";
 					}
 					else {
-						titlwLabel.GetComponent<UILabel>().text = "Welcome in the Parking League!";
+						titleLabel.GetComponent<UILabel>().text = "Welcome in the Parking League!";
 					}
 				}
 				else {
-					titlwLabel.GetComponent<UILabel>().text = "Welcome in the city, driver!";
+					titleLabel.GetComponent<UILabel>().text = "Welcome in the city, driver!";
 				}
 			}
 			
@@ -1385,58 +1385,58 @@ public class GameMain : MonoBehaviour {
 				
 				GameObject cancelButton = GameObject.Find("CancelButton");
 				if(cancelButton != null) {
-					UIButtonMessage components = cancelButton.GetComponent<UIButtonMessage>();
-					components.target = gameObject;
+					UIButtonMessage buttonMessage = cancelButton.GetComponent<UIButtonMessage>();
+					buttonMessage.target = gameObject;
 					
 				}
 					
 					 
 					GameObject restartButton = GameObject.Find("RestartButton");
 					if(restartButton != null) {
-						UIButtonMessage components = restartButton.GetComponent<UIButtonMessage>();
-						components.target = gameObject;
+						UIButtonMessage buttonMessage = restartButton.GetComponent<UIButtonMessage>();
+						buttonMessage.target = gameObject;
 						
 					}
 						  
 						GameObject mainMenuButton = GameObject.Find("ReturnToMainMenu");
 						if(mainMenuButton != null) {
-							UIButtonMessage components = mainMenuButton.GetComponent<UIButtonMessage>();
-							components.target = gameObject;
+							UIButtonMessage buttonMessage = mainMenuButton.GetComponent<UIButtonMessage>();
+							buttonMessage.target = gameObject;
 							
 						}
 						
 							GameObject acceleratorOnOF = GameObject.Find("acceleratorOnOF");
 							if(acceleratorOnOF != null) {
-								UIButtonMessage components = acceleratorOnOF.GetComponent<UIButtonMessage>();
-								components.target = gameObject;
+								UIButtonMessage buttonMessage = acceleratorOnOF.GetComponent<UIButtonMessage>();
+								buttonMessage.target = gameObject;
 								
 							}
 							
 							GameObject kormanyOnOf = GameObject.Find("kormanyOnOf");
 							if(kormanyOnOf != null) {
-								UIButtonMessage components = kormanyOnOf.GetComponent<UIButtonMessage>();
-								components.target = gameObject;
+								UIButtonMessage buttonMessage = kormanyOnOf.GetComponent<UIButtonMessage>();
+								buttonMessage.target = gameObject;
 								
 							}
 							
 							GameObject leftControl = GameObject.Find("LeftControl");
 							if(leftControl != null) {
-								UIButtonMessage components = leftControl.GetComponent<UIButtonMessage>();
-								components.target = gameObject;
+								UIButtonMessage buttonMessage = leftControl.GetComponent<UIButtonMessage>();
+								buttonMessage.target = gameObject;
 								
 							}
 							
 							GameObject rightControl = GameObject.Find("RightControl");
 							if(rightControl != null) {
-								UIButtonMessage components = rightControl.GetComponent<UIButtonMessage>();
-								components.target = gameObject;
+								UIButtonMessage buttonMessage = rightControl.GetComponent<UIButtonMessage>();
+								buttonMessage.target = gameObject;
 								
 							}
 							
 							GameObject shadowOn = GameObject.Find("shadowOn");
 							if(shadowOn != null) {
-								UIButtonMessage components = shadowOn.GetComponent<UIButtonMessage>();
-								components.target = gameObject;
+								UIButtonMessage buttonMessage = shadowOn.GetComponent<UIButtonMessage>();
+								buttonMessage.target = gameObject;
 								
 							}
 						
@@ -1570,11 +1570,11 @@ public class GameMain : MonoBehaviour {
 		
 		if(mGlobal != null) {
 			if(!mGlobal.bPracticeModeEnabled) {
-				var parameterss = new Dictionary<string, string>();
-				parameterss.Add("overall", mGlobal.flurry_overall);
-				parameterss.Add("parking_percent", mGlobal.flurry_parkPercent);
-				parameterss.Add("collision_num", String.Format("{0}", faultPoints));
-				mGlobal.SendFlurryEvent("pause_restart", parameterss);
+				var parameters = new Dictionary<string, string>();
+				parameters.Add("overall", mGlobal.flurry_overall);
+				parameters.Add("parking_percent", mGlobal.flurry_parkPercent);
+				parameters.Add("collision_num", String.Format("{0}", faultPoints));
+				mGlobal.SendFlurryEvent("pause_restart", parameters);
 				
 			}
 			else {
@@ -1626,12 +1626,12 @@ public class GameMain : MonoBehaviour {
 		
 		if(mGlobal != null) {
 			
-				var parameterss = new Dictionary<string, string>();
-				parameterss.Add("overall", mGlobal.flurry_overall);
-				parameterss.Add("parking_percent", mGlobal.flurry_parkPercent);
-				parameterss.Add("collision_num", String.Format("{0}", faultPoints));
+				var parameters = new Dictionary<string, string>();
+				parameters.Add("overall", mGlobal.flurry_overall);
+				parameters.Add("parking_percent", mGlobal.flurry_parkPercent);
+				parameters.Add("collision_num", String.Format("{0}", faultPoints));
 				
-				mGlobal.SendFlurryEvent("finish_restart", parameterss);
+				mGlobal.SendFlurryEvent("finish_restart", parameters);
 			
 			Debug.Log("RESTART2");
 			mGlobal.ShowAdmobInterstitial();
@@ -1683,11 +1683,11 @@ public class GameMain : MonoBehaviour {
 				tolatoCam.gameObject.GetComponent<BlurEffect>().enabled = true;
 			}
 			
-			var parameterss = new Dictionary<string, string>();
-			parameterss.Add("overall", mGlobal.flurry_overall);
-			parameterss.Add("parking_percent", mGlobal.flurry_parkPercent);
+			var parameters = new Dictionary<string, string>();
+			parameters.Add("overall", mGlobal.flurry_overall);
+			parameters.Add("parking_percent", mGlobal.flurry_parkPercent);
 			
-			mGlobal.SendFlurryEvent("finish_next", parameterss);
+			mGlobal.SendFlurryEvent("finish_next", parameters);
 		}
 	} 
 	
@@ -1721,12 +1721,12 @@ public class GameMain : MonoBehaviour {
 					tolatoCam2.gameObject.GetComponent<BlurEffect>().enabled = true;
 				}
 				
-				var parameterss = new Dictionary<string, string>();
-				parameterss.Add("overall", mGlobal.flurry_overall);
-				parameterss.Add("parking_percent", mGlobal.flurry_parkPercent);
+				var parameters = new Dictionary<string, string>();
+				parameters.Add("overall", mGlobal.flurry_overall);
+				parameters.Add("parking_percent", mGlobal.flurry_parkPercent);
 				
 				
-				mGlobal.SendFlurryEvent("finish_back", parameterss);
+				mGlobal.SendFlurryEvent("finish_back", parameters);
 				
 				// Level resets to 1 so the next entry into a league starts from its first level.
 				mGlobal.CurreltLevel = 1;
@@ -2031,16 +2031,15 @@ public class GameMain : MonoBehaviour {
 			
 			Vector2 delta = car - parking;
 			
-			// Both half-sizes come from the parking target's bounds (bounds1), not the car's, so
-			// accuracy measures how far the car centre sits from the target centre relative to the
-			// target size.
-			float car_w = bounds1.size.x / 2;
-			float car_h = bounds1.size.z / 2;
+			// Accuracy measures how far the car centre sits from the target centre relative to the
+			// target's half-sizes.
+			float target_w = bounds1.size.x / 2;
+			float target_h = bounds1.size.z / 2;
 			
 			
 			
-			float accuracyx = (car_w - Mathf.Abs(delta.x)) / car_w;
-			float accuracyy = (car_h - Mathf.Abs(delta.y)) / car_h;
+			float accuracyx = (target_w - Mathf.Abs(delta.x)) / target_w;
+			float accuracyy = (target_h - Mathf.Abs(delta.y)) / target_h;
 			
 			// Each axis scores 1 at the centre and 0 when the offset equals the half-size; their
 			// mean is scaled by 110 so a near-centred car reaches 100 before clamping. E.g.
@@ -2204,7 +2203,7 @@ public class GameMain : MonoBehaviour {
 		if(mGlobal.player_leftControl == true) {
 			// Re-initialising the GUI for the other side must keep the reverse-gear state, so it
 			// is saved and restored around the swap, with bStart set meanwhile.
-			bool MemSebvSactualSebv = sebvButtonON;
+			bool savedSebvButtonON = sebvButtonON;
 			bStart = true;
 			mGlobal.player_leftControl = false;
 			
@@ -2213,14 +2212,14 @@ public class GameMain : MonoBehaviour {
 			IngameMenuObj.SetActive(false);
 			
 			
-			sebvButtonON = MemSebvSactualSebv;
+			sebvButtonON = savedSebvButtonON;
 			bStart = false;
 		}
 	}
 	
 	void LeftControlOn() {
 		if(mGlobal.player_leftControl == false) {
-			bool MemSebvSactualSebv = sebvButtonON;
+			bool savedSebvButtonON = sebvButtonON;
 			bStart = true;
 			mGlobal.player_leftControl = true;
 			
@@ -2229,7 +2228,7 @@ public class GameMain : MonoBehaviour {
 			IngameMenuObj.SetActive(false);
 			
 			
-			sebvButtonON = MemSebvSactualSebv;
+			sebvButtonON = savedSebvButtonON;
 			bStart = false;
 		}
 	}

@@ -344,10 +344,10 @@ public class Globals : MonoBehaviour {
 	public void loadWWWAssets(int liga)
 	{
 		
-		GameObject DF = GameObject.Find("alsoFelirat");
-		if (DF!=null)
+		GameObject labelObject = GameObject.Find("alsoFelirat");
+		if (labelObject!=null)
 		{
-			alsoFelirat = DF.GetComponent<UILabel>();
+			alsoFelirat = labelObject.GetComponent<UILabel>();
 		}
 		
 		
@@ -587,10 +587,10 @@ public class Globals : MonoBehaviour {
 	/// </summary>
 	void UpdateFlags()
 	{
-		bool b = true;
+		bool bAllUnlockedSoFar = true;
 		for (int i = 0 ; i <5;i++)
 		{
-			if (b)
+			if (bAllUnlockedSoFar)
 			{
 				LeagueLock[i] = 1;
 			}
@@ -607,7 +607,7 @@ public class Globals : MonoBehaviour {
 					}
 					else
 					{
-						b = false;
+						bAllUnlockedSoFar = false;
 					}
 				}
 			}
@@ -747,11 +747,11 @@ public class Globals : MonoBehaviour {
 	{
 		if(!bAssetsLoaded)
 		{	
-			GameObject DF = GameObject.Find("DProgressBar");
-			if (DF!=null)
+			GameObject progressBarObject = GameObject.Find("DProgressBar");
+			if (progressBarObject!=null)
 			{
-				UISlider DPB = DF.GetComponent<UISlider>();
-				DPB.sliderValue = AssetBundleManager.GetDownloadPercent();
+				UISlider progressBar = progressBarObject.GetComponent<UISlider>();
+				progressBar.sliderValue = AssetBundleManager.GetDownloadPercent();
 			}
 		}
 	}

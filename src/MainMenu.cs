@@ -1018,9 +1018,9 @@ public class MainMenu : MonoBehaviour
 				     if(Lockicon)
 				         Lockicon.SetActive(false);
 				     
-				     GameObject TankerBt = GameObject.Find("DeliveryButton");
-				     if(TankerBt && !mGlobals.bAssetsBeginLoading)
-				         TankerBt.GetComponent<BoxCollider>().enabled = true;
+				     GameObject DeliveryBt = GameObject.Find("DeliveryButton");
+				     if(DeliveryBt && !mGlobals.bAssetsBeginLoading)
+				         DeliveryBt.GetComponent<BoxCollider>().enabled = true;
 				  }
 				     
 		    }
@@ -1032,9 +1032,9 @@ public class MainMenu : MonoBehaviour
 				     if(Lockicon)
 				         Lockicon.SetActive(true);
 				          
-				     GameObject TankerBt = GameObject.Find("DeliveryButton");
-				     if(TankerBt && !mGlobals.bAssetsBeginLoading)
-				         TankerBt.GetComponent<BoxCollider>().enabled = false;
+				     GameObject DeliveryBt = GameObject.Find("DeliveryButton");
+				     if(DeliveryBt && !mGlobals.bAssetsBeginLoading)
+				         DeliveryBt.GetComponent<BoxCollider>().enabled = false;
 				  }
 				     
 		    }
@@ -1047,9 +1047,9 @@ public class MainMenu : MonoBehaviour
 				     if(Lockicon)
 				         Lockicon.SetActive(false);
 				     
-				     GameObject TankerBt = GameObject.Find("LongButton");
-				     if(TankerBt && !mGlobals.bAssetsBeginLoading)
-				         TankerBt.GetComponent<BoxCollider>().enabled = true;
+				     GameObject LongBt = GameObject.Find("LongButton");
+				     if(LongBt && !mGlobals.bAssetsBeginLoading)
+				         LongBt.GetComponent<BoxCollider>().enabled = true;
 				  }
 				     
 		    }
@@ -1061,9 +1061,9 @@ public class MainMenu : MonoBehaviour
 				     if(Lockicon)
 				         Lockicon.SetActive(true);
 				          
-				     GameObject TankerBt = GameObject.Find("LongButton");
-				     if(TankerBt && !mGlobals.bAssetsBeginLoading)
-				         TankerBt.GetComponent<BoxCollider>().enabled = false;
+				     GameObject LongBt = GameObject.Find("LongButton");
+				     if(LongBt && !mGlobals.bAssetsBeginLoading)
+				         LongBt.GetComponent<BoxCollider>().enabled = false;
 				  }
 				     
 		    }
@@ -1076,9 +1076,9 @@ public class MainMenu : MonoBehaviour
 				     if(Lockicon)
 				         Lockicon.SetActive(false);
 				     
-				     GameObject TankerBt = GameObject.Find("XXLButton");
-				     if(TankerBt && !mGlobals.bAssetsBeginLoading)
-				         TankerBt.GetComponent<BoxCollider>().enabled = true;
+				     GameObject XXLBt = GameObject.Find("XXLButton");
+				     if(XXLBt && !mGlobals.bAssetsBeginLoading)
+				         XXLBt.GetComponent<BoxCollider>().enabled = true;
 				  }
 				     
 		    }
@@ -1090,9 +1090,9 @@ public class MainMenu : MonoBehaviour
 				     if(Lockicon)
 				         Lockicon.SetActive(true);
 				          
-				     GameObject TankerBt = GameObject.Find("XXLButton");
-				     if(TankerBt && !mGlobals.bAssetsBeginLoading)
-				         TankerBt.GetComponent<BoxCollider>().enabled = false;
+				     GameObject XXLBt = GameObject.Find("XXLButton");
+				     if(XXLBt && !mGlobals.bAssetsBeginLoading)
+				         XXLBt.GetComponent<BoxCollider>().enabled = false;
 				  }
 				     
 		    }

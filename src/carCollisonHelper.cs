@@ -49,67 +49,67 @@ public class carCollisonHelper : MonoBehaviour
 			if (theCollision.gameObject.name == "shipping_container" || theCollision.gameObject.name == "garbage_container_lod0")
 			{
 				// With no object named "Global", the fault is still counted but no sound plays.
-				GameObject gameObject = GameObject.Find("Global");
-				if (gameObject)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component = gameObject.GetComponent<Globals>();
+					Globals globals = globalObject.GetComponent<Globals>();
 					// SoundFxValue is treated as a percentage: 100 gives full volume, 50 gives
 					// 0.5.
-					AudioSource.PlayClipAtPoint(this.fem_kontenerHit, point, component.SoundFxValue / 100f);
+					AudioSource.PlayClipAtPoint(this.fem_kontenerHit, point, globals.SoundFxValue / 100f);
 				}
 			}
 			else if (theCollision.gameObject.name == "bolya" || theCollision.gameObject.name.Contains("walkway"))
 			{
-				GameObject gameObject2 = GameObject.Find("Global");
-				if (gameObject2)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component2 = gameObject2.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(this.bolyaHit, point, component2.SoundFxValue / 100f);
+					Globals globals = globalObject.GetComponent<Globals>();
+					AudioSource.PlayClipAtPoint(this.bolyaHit, point, globals.SoundFxValue / 100f);
 				}
 			}
 			else if (theCollision.gameObject.name.Contains("box") || theCollision.gameObject.name.Contains("uttorlasz_long") || theCollision.gameObject.name.Contains("carton"))
 			{
-				GameObject gameObject3 = GameObject.Find("Global");
-				if (gameObject3)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component3 = gameObject3.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(this.woodHit, point, component3.SoundFxValue / 100f);
+					Globals globals = globalObject.GetComponent<Globals>();
+					AudioSource.PlayClipAtPoint(this.woodHit, point, globals.SoundFxValue / 100f);
 				}
 			}
 			else if (theCollision.gameObject.name == "rusted_barrel")
 			{
-				GameObject gameObject4 = GameObject.Find("Global");
-				if (gameObject4)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component4 = gameObject4.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(this.hordoHit, point, component4.SoundFxValue / 100f);
+					Globals globals = globalObject.GetComponent<Globals>();
+					AudioSource.PlayClipAtPoint(this.hordoHit, point, globals.SoundFxValue / 100f);
 				}
 			}
 			else if (theCollision.gameObject.name == "_proba" || theCollision.gameObject.name == "locsolokocsi_blueorange" || theCollision.gameObject.name == "forklift" || theCollision.gameObject.name == "traki" || theCollision.gameObject.name == "traki")
 			{
-				GameObject gameObject5 = GameObject.Find("Global");
-				if (gameObject5)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component5 = gameObject5.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(this.kocsiHit, point, component5.SoundFxValue / 100f);
+					Globals globals = globalObject.GetComponent<Globals>();
+					AudioSource.PlayClipAtPoint(this.kocsiHit, point, globals.SoundFxValue / 100f);
 				}
 			}
 			else if (theCollision.gameObject.name == "iranymutato")
 			{
-				GameObject gameObject6 = GameObject.Find("Global");
-				if (gameObject6)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component6 = gameObject6.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(this.betonutterelo, point, component6.SoundFxValue / 100f);
+					Globals globals = globalObject.GetComponent<Globals>();
+					AudioSource.PlayClipAtPoint(this.betonutterelo, point, globals.SoundFxValue / 100f);
 				}
 			}
 			else
 			{
-				GameObject gameObject7 = GameObject.Find("Global");
-				if (gameObject7)
+				GameObject globalObject = GameObject.Find("Global");
+				if (globalObject)
 				{
-					Globals component7 = gameObject7.GetComponent<Globals>();
-					AudioSource.PlayClipAtPoint(this.epuletHit, point, component7.SoundFxValue / 100f);
+					Globals globals = globalObject.GetComponent<Globals>();
+					AudioSource.PlayClipAtPoint(this.epuletHit, point, globals.SoundFxValue / 100f);
 				}
 			}
 		}
