@@ -72,8 +72,8 @@ public class CarControll : MonoBehaviour {
 		// before attaching again.
 		chJoint = gameObject.AddComponent<CharacterJoint>();
 		chJoint.anchor = charJoinPos;
-		chJoint.axis = new Vector3(0.0f, 1.0f, 0.0f);
-		chJoint.swingAxis = new Vector3(1.0f, 0.0f, 0.0f);
+		chJoint.axis = Vector3.up;
+		chJoint.swingAxis = Vector3.right;
 		SoftJointLimit lowerSoftJointLimit = new SoftJointLimit();
 		// Twist is limited to 70 degrees either side of the angle the trailer had when hitched.
 		lowerSoftJointLimit.limit = -70 + angle;
@@ -116,8 +116,8 @@ public class CarControll : MonoBehaviour {
 		CameramoveUp = false;
 		
 		rigidbody.isKinematic = false;
-		rigidbody.velocity = new Vector3(0,0,0);
-		rigidbody.angularVelocity = new Vector3(0,0,0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		rigidbody.WakeUp();
 	}
 	
@@ -308,8 +308,8 @@ public class CarControll : MonoBehaviour {
 	{
 		if(rigidbody.isKinematic)
 			rigidbody.isKinematic = false;
-		rigidbody.velocity = new Vector3(0,0,0);
-		rigidbody.angularVelocity = new Vector3(0,0,0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		BackLeftWheel.motorTorque = 0;
 		BackRightWheel.motorTorque = 0;		
 		if(BackLeftWheelMiddle)
@@ -344,8 +344,8 @@ public class CarControll : MonoBehaviour {
 		BackRightWheel.brakeTorque = 0;
 		rigidbody.isKinematic = false;
 		
-		rigidbody.velocity = new Vector3(0,0,0);
-		rigidbody.angularVelocity = new Vector3(0,0,0);
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
 		audio.Play();
 	}	
 	
@@ -409,8 +409,8 @@ public class CarControll : MonoBehaviour {
 		// all torques are cleared so the truck does not creep or stay locked.
 		if((int)rigidbody.velocity.magnitude == 0 && bBreak)
 		{
-			rigidbody.velocity = new Vector3(0,0,0);
-			rigidbody.angularVelocity = new Vector3(0,0,0);
+			rigidbody.velocity = Vector3.zero;
+			rigidbody.angularVelocity = Vector3.zero;
 	        BackLeftWheel.motorTorque = 0;
 	        BackRightWheel.motorTorque = 0;	
 			bBreak = false;

@@ -741,9 +741,8 @@ public class GameMain : MonoBehaviour {
 			// and oldrealPos must also be viewport coordinates from HandleTouchInHud.
 			Vector3 tmpVector = kormanyCenter - oldrealPos;
 			Vector3 tmpVector2 = kormanyCenter - realPos;
-			// Dividing by 0.0174532925 (pi / 180) converts radians to degrees.
-			float Alpha1 = Mathf.Atan2(tmpVector2.y, tmpVector2.x)/ 0.0174532925f;
-			float Alpha2 = Mathf.Atan2(tmpVector.y, tmpVector.x)/ 0.0174532925f;
+			float Alpha1 = Mathf.Atan2(tmpVector2.y, tmpVector2.x)/ Mathf.Deg2Rad;
+			float Alpha2 = Mathf.Atan2(tmpVector.y, tmpVector.x)/ Mathf.Deg2Rad;
 			// When the touch crosses the negative x axis, Atan2 jumps between +180 and -180;
 			// adding 360 to the angle on the negative-y side keeps the per-frame delta small
 			// instead of about 360.
@@ -777,7 +776,7 @@ public class GameMain : MonoBehaviour {
 			
 			oldrealPos = realPos;
 			
-			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, new Vector3(0.0f, 0.0f, 1.0f));
+			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, Vector3.forward);
 			
 			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			// Normalised to -1..1 for the car, e.g. 270 degrees gives 0.5.
@@ -789,7 +788,7 @@ public class GameMain : MonoBehaviour {
 			CarControll Car = PlayerCar.GetComponent<CarControll>();
 			steerAlpha = Car.steerButtons * fullRot;
 			
-			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, new Vector3(0.0f, 0.0f, 1.0f));
+			SteeringWheel.transform.localRotation =  Quaternion.AngleAxis(-steerAlpha, Vector3.forward);
 		}
 			
 	}
@@ -801,7 +800,7 @@ public class GameMain : MonoBehaviour {
 			steerAlpha = Car.steerButtons * fullRot;
 			
 			SteeringWheel.transform.localRotation = 
-									Quaternion.AngleAxis(-steerAlpha, new Vector3(0.0f, 0.0f, 1.0f));
+									Quaternion.AngleAxis(-steerAlpha, Vector3.forward);
 		}
 	}
 	

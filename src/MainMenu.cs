@@ -27,10 +27,6 @@ public class MainMenu : MonoBehaviour
 	public UILabel currleagueName;
 	public UISlicedSprite currLeagueImage;
 	
-	/// <summary>
-	/// The numeric values are relied on directly. The practice handlers set CurrentMenuState to 6
-	/// and OnGUI tests for 6, so PRACTICE must stay 6.
-	/// </summary>
 	enum	GameMenuState
 	{
 		MAIN_MENU = 0,
@@ -444,9 +440,8 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			// State 6 is PRACTICE. OnGUI reads it to raise the practice load flag instead of the
-			// league level flag.
-			CurrentMenuState = 6;
+			// OnGUI reads PRACTICE to raise the practice load flag instead of the league level flag.
+			CurrentMenuState = (int)GameMenuState.PRACTICE;
 			LevelByLevelPanel.SetActive(false);
 			bEnableLoadscreen = true;
 			bLoadpracticeDisplayed = true;
@@ -475,7 +470,7 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			CurrentMenuState = 6;
+			CurrentMenuState = (int)GameMenuState.PRACTICE;
 			LevelByLevelPanel.SetActive(false);
 			bEnableLoadscreen = true;
 			bLoadpracticeDisplayed = true;
@@ -504,7 +499,7 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			 CurrentMenuState = 6;
+			 CurrentMenuState = (int)GameMenuState.PRACTICE;
 			LevelByLevelPanel.SetActive(false);
 			bEnableLoadscreen = true;
 			bLoadpracticeDisplayed = true;
@@ -533,7 +528,7 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			CurrentMenuState = 6;
+			CurrentMenuState = (int)GameMenuState.PRACTICE;
 			LevelByLevelPanel.SetActive(false);
 			bEnableLoadscreen = true;
 			bLoadpracticeDisplayed = true;
@@ -562,7 +557,7 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			CurrentMenuState = 6;
+			CurrentMenuState = (int)GameMenuState.PRACTICE;
 			LevelByLevelPanel.SetActive(false);
 			bEnableLoadscreen = true;
 			bLoadpracticeDisplayed = true;
@@ -659,7 +654,7 @@ public class MainMenu : MonoBehaviour
 		
 			Loadscreen.SetActive(true);
 			
-			if(CurrentMenuState == 6)
+			if(CurrentMenuState == (int)GameMenuState.PRACTICE)
 		     	   bLoadpracticeDisplayed = true;
 		    else
 		        bLoadLevelDisplayed = true;
@@ -830,7 +825,7 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							mywidget.color = new Color(1,1,1,1);
+    							mywidget.color = Color.white;
     						}
     						
     				    }
@@ -865,7 +860,7 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							mywidget.color = new Color(1,1,1,1);
+    							mywidget.color = Color.white;
     						}
     						
     				    }
@@ -900,7 +895,7 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							mywidget.color = new Color(1,1,1,1);
+    							mywidget.color = Color.white;
     						}
     						
     				    }
@@ -935,7 +930,7 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							mywidget.color = new Color(1,1,1,1);
+    							mywidget.color = Color.white;
     						}
     						
     				    }
@@ -970,7 +965,7 @@ public class MainMenu : MonoBehaviour
     					    UIWidget mywidget =  mybutton.target;
     						if(mywidget)
     						{
-    							mywidget.color = new Color(1,1,1,1);
+    							mywidget.color = Color.white;
     						}
     						
     				    }
