@@ -38,7 +38,7 @@ public class carCollisonHelper : MonoBehaviour
 	private void OnCollisionEnter(Collision theCollision)
 	{
 		Debug.Log(theCollision.gameObject.name);
-		if (!(theCollision.gameObject.name == "beton_centre") && !theCollision.gameObject.name.Contains("Road"))
+		if (theCollision.gameObject.name != "beton_centre" && !theCollision.gameObject.name.Contains("Road"))
 		{
 			// The sound plays at the struck object's position, not at the contact point.
 			Vector3 point = theCollision.gameObject.transform.position;
@@ -85,7 +85,7 @@ public class carCollisonHelper : MonoBehaviour
 					AudioSource.PlayClipAtPoint(this.hordoHit, point, globals.SoundFxValue / 100f);
 				}
 			}
-			else if (theCollision.gameObject.name == "_proba" || theCollision.gameObject.name == "locsolokocsi_blueorange" || theCollision.gameObject.name == "forklift" || theCollision.gameObject.name == "traki" || theCollision.gameObject.name == "traki")
+			else if (theCollision.gameObject.name == "_proba" || theCollision.gameObject.name == "locsolokocsi_blueorange" || theCollision.gameObject.name == "forklift" || theCollision.gameObject.name == "traki")
 			{
 				GameObject globalObject = GameObject.Find("Global");
 				if (globalObject)
