@@ -88,7 +88,7 @@ public class LevelByLevelButtonHelper : MonoBehaviour {
 	/// Takes a lock flag, not an enable flag, so the value is inverted. Update is called directly
 	/// so the visuals change at once instead of on the next frame.
 	/// </summary>
-	public void setLevelbzlevelButtonState(bool _Lock,bool _Active,int _star)
+	public void setLevelByLevelButtonState(bool _Lock,bool _Active,int _star)
 	{
 		bEnableLevel = !_Lock;
 		bActive = _Active;

@@ -1121,7 +1121,7 @@ public class MainMenu : MonoBehaviour
 					    if(i == mGlobals.CurreltLevel -1)
 						    bCurrentLevel = true;
 						 int myStarNum = mGlobals.gameLeagueStar[mGlobals.CurrentLiga-1,i];
-					     myBtnHelper.setLevelbzlevelButtonState(bShowLocked, bCurrentLevel, myStarNum);
+					     myBtnHelper.setLevelByLevelButtonState(bShowLocked, bCurrentLevel, myStarNum);
 					}
 				}
 			}
